@@ -16,7 +16,7 @@ public class SoundHandler : MonoBehaviour {
 	public AudioClip levelFailed;
 	
 	public AudioClip loading_fill_comp;
-	AudioClip loading_fill_continue;
+	public AudioClip loading_fill_continue;
 	
 	public AudioClip level_pmp_star1;
 	public AudioClip level_pmp_star2;
@@ -26,13 +26,13 @@ public class SoundHandler : MonoBehaviour {
 	public AudioClip open_prompt;
 	
 	public AudioClip amount_transfer;
-	AudioClip treasure_box;
+	public AudioClip treasure_box;
 	public AudioClip upgrade_item;
 	public AudioClip item_refill_counter;
 	
-	AudioClip wrong_touch;
-	AudioClip customer_voice_good;
-	AudioClip customer_voice_angry;
+	public AudioClip wrong_touch;
+	public AudioClip customer_voice_good;
+	public AudioClip customer_voice_angry;
 	public AudioClip microwave_sound;
 	
 	public AudioClip thief_catch;

@@ -139,6 +139,16 @@ public class SoundHandlerTests : IDisposable
 	}
 
 	[Fact]
+	public void LoadingFillContinue_LoopsItsClipOnTheObjectsOwnSource()
+	{
+		handler.SendMessage("Start");
+		SoundHandler.isloading_fill_continue = true;
+
+		Assert.Equal(new[] { "audio plays loading_fill_continue, volume 1, loop True" }, Frame());
+		Assert.False(SoundHandler.isloading_fill_continue);
+	}
+
+	[Fact]
 	public void StopSound_ClearsTheMusicClip()
 	{
 		handler.SendMessage("Start");
