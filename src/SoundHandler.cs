@@ -136,7 +136,7 @@ public class SoundHandler : MonoBehaviour {
 		if(!SoundChange)
 		{
 			SoundChange = true;
-			checkedOnceOnDisable();
+			playSceneMusic();
 		}
 		
 		
@@ -400,7 +400,7 @@ public class SoundHandler : MonoBehaviour {
 		}
 		
 	}
-	void checkedOnceOnDisable(){
+	void playSceneMusic(){
 		if(Application.loadedLevelName == "engine"){
 			if(PlayerPrefs.HasKey("music")){
 				if(PlayerPrefs.GetInt("music") == 1){
